@@ -1,0 +1,213 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Markup;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+
+namespace PrototypeGUIElements
+{
+    /// <summary>
+    /// Button in a mockup. Bindable properties are emitted through the same placeholder scheme that
+    /// CheckBox uses.
+    /// </summary>
+    public class Button : PrototypeGUIElement
+    {
+        #region Attributes
+
+        /// <summary>
+        /// A null Click is omitted from the output because of DefaultValue(null).
+        /// </summary>
+        [DefaultValue(null), XmlAttribute]
+        public string Click { get; set; }
+        /// <summary>
+        /// The property is named StackPanel but holds the Content wrapper, so the actual panel is
+        /// StackPanel.StackPanel.
+        /// </summary>
+        [XmlElement("Button.Content")]
+        public Content StackPanel { get; set; }
+        [XmlIgnore]
+        public bool MenuIcon { get; set; }
+        [DefaultValue("#33000000"), XmlAttribute]
+        public string Background { get; set; } = "#33000000";
+        [DefaultValue(null), XmlAttribute]
+        public string HorizontalContentAlignment { get; set; }
+        [DefaultValue(true), XmlAttribute]
+        public bool IsEnabled { get; set; } = true;
+        [DefaultValue(-1), XmlAttribute]
+        public int TabIndex { get; set; } = -1;
+
+
+        #endregion
+
+        #region Overrides
+
+        public Button()
+        {
+            IsDependecyProperties.Add("IsEnabled", false);
+            IsDependecyProperties.Add("TabIndex", false);
+            IsDependecyProperties.Add("Background", false);
+            IsDependecyProperties.Add("HorizontalContentAlignment", false);
+            
+        }
+
+        public override string GetUserControlHandlerString()
+        {
+            return GetHrefRoutedEventHandler("Click");
+        }
+
+        public override string GetUCDependecyProperties(string className)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append(GetDProp(className, ChangableProperties));
+            // Both the Content wrapper and its panel may be null, so both are checked before
+            // nested bindable properties are gathered.
+            if(StackPanel != null && StackPanel.StackPanel != null)
+            {
+                if (StackPanel.StackPanel.TextBlock != null)
+                {
+                    sb.Append(GetDProp(className, StackPanel.StackPanel.TextBlock.ChangableProperties));
+                }
+                if (StackPanel.StackPanel.FontIcon != null)
+                {
+                    sb.Append(GetDProp(className, StackPanel.StackPanel.FontIcon.ChangableProperties));
+                }
+                
+            }
+
+            return sb.ToString();
+        }
+
+        public override string GetUCHandlerProperty()
+        {
+            return Name + "Click";
+        }
+
+        /// <summary>
+        /// Serializes the button to XAML. FontSize -1 and -2 act as markers that are later replaced
+        /// with the collected TextBlock and FontIcon binding attributes.
+        /// </summary>
+        public override string Serialize()
+        {
+            string serializedString = "";
+
+            StringBuilder ChangableProps = new StringBuilder();
+            StringBuilder FontIconProp = new StringBuilder();
+            StringBuilder TextBBlockProp = new StringBuilder();
+
+            bool Overriden;
+            foreach (UCOverridePropertyData data in ChangableProperties)
+            {
+                // A false result means the value could not be stored as a string, so the x:Bind
+                // attribute is collected for later insertion.
+                Overriden = SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName +"}");
+                if (!Overriden)
+                {
+                    ChangableProps.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
+                }
+            }
+
+            if (StackPanel != null && StackPanel.StackPanel != null)
+            {
+                if (StackPanel.StackPanel.TextBlock != null)
+                {
+                    foreach (UCOverridePropertyData data in StackPanel.StackPanel.TextBlock.ChangableProperties)
+                    {
+                        Overriden = StackPanel.StackPanel.TextBlock.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
+                        if (!Overriden)
+                        {
+                            TextBBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
+                            StackPanel.StackPanel.TextBlock.FontSize = -1;
+                        }
+                    }
+                }
+                
+                if (StackPanel.StackPanel.FontIcon != null)
+                {
+                    foreach (UCOverridePropertyData data in StackPanel.StackPanel.FontIcon.ChangableProperties)
+                    {
+                        Overriden = StackPanel.StackPanel.FontIcon.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
+                        if (!Overriden)
+                        {
+                            FontIconProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
+                            StackPanel.StackPanel.FontIcon.FontSize = -2;
+                        }
+                    }
+                }
+            }
+            using (StringWriter writer = new StringWriter())
+            {
+                XmlWriterSettings ws = new XmlWriterSettings();
+                ws.Indent = true;
+                ws.OmitXmlDeclaration = true;
+                ws.NewLineOnAttributes = true;
+                XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+                using (XmlWriter writer1 = XmlWriter.Create(writer, ws))
+                {
+                    XmlSerializer serializer1 = new XmlSerializer(typeof(Button));
+                    XmlSerializerNamespaces ns1 = new XmlSerializerNamespaces();
+
+                    ns1.Add("", "");
+                    ns1.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                    serializer1.Serialize(writer1, this, ns1);
+                }
+                serializedString = writer.ToString();
+            }
+                
+            // Undoes XmlSerializer's escaping of '&'.
+            serializedString = serializedString.Replace("&amp;", "&");
+            serializedString = serializedString.Replace("xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\"", "");
+            // Offset 7 is the length of "<Button", so the attributes follow the element name.
+            serializedString = serializedString.Insert(7, ChangableProps.ToString());
+            serializedString = serializedString.Replace("FontSize=\"-1\"", TextBBlockProp.ToString());
+            serializedString = serializedString.Replace("FontSize=\"-2\"", FontIconProp.ToString());
+            return serializedString;
+        }
+
+        /// <summary>
+        /// Same contract as CheckBox.SetAttributesForBinding. TabIndex has no case, so it falls to
+        /// the default branch and returns false.
+        /// </summary>
+        public override bool SetAttributesForBinding(string Name, string Value)
+        {
+            switch (Name)
+            {
+                case "Margin":
+                    Margin = Value;
+                    return true;
+                case "Width":
+                    Width = -1;
+                    return false;
+                case "Height":
+                    Height = -1;
+                    return false;
+                case "ZIndex":
+                    ZIndex = -1;
+                    return false;
+                case "Background":
+                    Background = Value;
+                    return true;
+                case "HorizontalContentAlignment":
+                    HorizontalContentAlignment = Value;
+                    return true;
+                case "IsEnabled":
+                    IsEnabled = true;
+                    return false;
+                default:
+                    break;
+            }
+
+            return false;
+        }
+
+        public override void ClearEventForUserControl()
+        {
+            Click = null;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,24 @@
+using ProtypeTrynsformerWPF.ViewModel;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using XMLReader = ProtypeTrynsformerWPF.Support.XMLReader;
+
+namespace ProtypeTrynsformerWPF
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// The window has no code-behind logic; its DataContext is an AppControlViewModel created
+        /// in the markup.
+        /// </summary>
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using PrototypeGUIElements;
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using static System.Net.Mime.MediaTypeNames;
+
+namespace ProtypeTrynsformerWPF.Support
+{
+    // This class is responsibe for serializeing
+    // Program Classes to C#
+    class CShrapPrinter
+    {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+        // UI object that was recived by Reader
+        public UserInterface UI { get; set; }
+        // Directory of mockups
+        public String Dir { get; set; }
+
+        public void SerializePageClases()
+        {
+            foreach (Page current in UI.Pages)
+            {
+                // This path does not include Dir, so the file is written relative to the working
+                // directory; ".bmml" is removed from the page name first.
+                System.IO.File.WriteAllText(current.Name.Replace(".bmml", "") + ".xaml.cs", current.SerializeCode());
+            }
+        }
+        public void SerializeUserControlClases()
+        {
+            foreach (UserControl current in UI.UserControls)
+            {
+                // User control files go into Dir under the control's name, and any existing file
+                // is overwritten.
+                System.IO.File.WriteAllText(Dir + "\\" + current.Name + ".xaml.cs", current.SerializeCode());
+            }
+        }
+    }
+}
