@@ -133,6 +133,14 @@ namespace PrototypeGUIElements
             return "";
         }
 
+        public override string GetUCDependecyProperties(string className){
+            return "";
+        }
+
+        public override bool SetAttributesForBinding(string Name, string Value){
+            return false;
+        }
+
         public override string Serialize()
         {
             StringBuilder builder = new StringBuilder();

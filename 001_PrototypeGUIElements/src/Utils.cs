@@ -21,7 +21,7 @@ namespace PrototypeGUIElements
         /// </summary>
         public static string PrepareAttributeForUserControlXMLSerialization(string Name, //attribute name
                                                                             string Value,//attribute Value
-                                                                            string oldValue)//if is bind this the old Value
+                                                                            string oldValue = null)//if is bind this the old Value
         {
             switch (Name)
             {

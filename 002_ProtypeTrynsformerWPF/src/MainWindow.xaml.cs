@@ -3,7 +3,7 @@ using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using XMLReader = ProtypeTrynsformerWPF.Support.XMLReader;
+using XMLReader = ProtypeTrynsformerWPF.XMLReader;
 
 namespace ProtypeTrynsformerWPF
 {
