@@ -31,11 +31,8 @@ namespace PrototypeGUIElements
         public string BorderThickness { get; set; } = "2,2,2,2";
 
 
-        /// <summary>
-        /// DefaultValue(null) never equals a bool, so IsEnabled is always written even when true.
-        /// </summary>
         [XmlAttribute]
-        [DefaultValue(null)]
+        [DefaultValue(true)]
         public bool IsEnabled { get; set; } = true;
 
         [DefaultValue(null)]

@@ -140,8 +140,8 @@ namespace PrototypeGUIElements
         }
 
         /// <summary>
-        /// Generates the code-behind as text. The namespace is the name of FilePath's directory,
-        /// and the class is Name.
+        /// Generates the code-behind as text. The namespace is FilePath's folder name, as in the
+        /// x:Class that Serialize writes, and the class is Name.
         /// </summary>
         public String SerializeCode()
         {
@@ -149,7 +149,7 @@ namespace PrototypeGUIElements
 
             CodeFile.Append(Imports);
             CodeFile.AppendLine();
-            CodeFile.Append("namespace " + System.IO.Path.GetFileNameWithoutExtension(System.IO.Path.GetDirectoryName(FilePath)) + "{");
+            CodeFile.Append("namespace " + System.IO.Path.GetFileNameWithoutExtension(FilePath) + "{");
             CodeFile.AppendLine();
             CodeFile.Append("public sealed partial class " + Name + " : UserControl{");
             CodeFile.AppendLine();
