@@ -1,0 +1,54 @@
+using System.Linq;
+using PrototypeGUIElements;
+using ProtypeTrynsformerWPF.Support;
+using Xunit;
+
+namespace ProtypeTrynsformerWPF.Tests
+{
+    /// <summary>
+    /// How UIComponentComparator matches a placed symbol's overrides to the symbol's elements.
+    /// </summary>
+    public class ComparatorTests
+    {
+        static UserInterface Read(params string[] placed)
+        {
+            string nested = "<control controlID=\"3\" controlTypeID=\"__group__\" x=\"50\" y=\"50\" w=\"90\" h=\"40\" measuredW=\"90\" measuredH=\"40\">" +
+                "<groupChildrenDescriptors>" + Bmml.Control("Button", "<text>Inner</text>", 4) + "</groupChildrenDescriptors></control>";
+            return new Bmml()
+                .Symbol(Bmml.Group("Card", 0, Bmml.Control("Button", "<text>Outer</text>", 4) + nested +
+                    Bmml.Control("Icon", "<icon>check%7Csmall</icon><customID>E700</customID><text>Labelled</text>", 5)))
+                .Mockup("Page1", placed).Read();
+        }
+
+        static string Override(string id, string body, string place = "")
+        {
+            return "<override controlID=\"" + id + "\" " + place + ">" + body + "</override>";
+        }
+
+        [Fact]
+        public void OverrideIdsReachTheirTargets()
+        {
+            UserInterface ui = Read(
+                Bmml.Placed("Card", Override("3:4", "<text>Buy</text>") + Override("-1", "<text>All</text>"), 1),
+                Bmml.Placed("Missing", Override("4", "<text>Lost</text>"), 2),
+                Bmml.Control("Button", "<text>After</text>", 3));
+
+            var buttons = ui.UserControls[0].Canvas.Elements.OfType<Button>().ToArray();
+            Assert.Equal((-1, 3), (buttons[0].GroupId, buttons[1].GroupId));
+            var elements = ui.Pages[0].Canvas.Elements;
+            Assert.Contains(buttons[1].Name + "TextBlockText=\"Buy\"", elements[0].Serialize());
+            Assert.Single(elements[0].ChangableProperties);
+            Assert.Empty(elements[1].ChangableProperties);
+            Assert.IsType<Button>(elements[2]);
+        }
+
+        [Fact]
+        public void MovedInstanceMarginComesFromTheSymbolsDesignSize()
+        {
+            UserInterface ui = Read(Bmml.Placed("Card", Override("4", "", "x=\"40\" y=\"30\"")));
+
+            string button = ui.UserControls[0].Canvas.Elements[0].Name;
+            Assert.Contains(button + "Margin=\"40,30,260,170\"", ui.Pages[0].Canvas.Elements[0].Serialize());
+        }
+    }
+}
