@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using ProtypeTrynsformerWPF;
 using ProtypeTrynsformerWPF.Support;
 
 namespace ProtypeTrynsformerWPF.Tests

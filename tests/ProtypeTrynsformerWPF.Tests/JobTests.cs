@@ -44,11 +44,11 @@ namespace ProtypeTrynsformerWPF.Tests
             UserControl card = ui.UserControls.Single();
             Assert.Equal("Card", card.Name);
             var placed = (UserControlPlaceHolder)ui.Pages[0].Canvas.Elements.Single();
-            string button = card.Canvas.Elements.OfType<Button>().Single().Name;
+            Button button = card.Canvas.Elements.OfType<Button>().Single();
             string markup = placed.Serialize();
             Assert.StartsWith("<Custom:Card ", markup);
-            Assert.Contains(button + "TextBlockText=\"Buy\"", markup);
-            Assert.Contains(button + "Click=\"Handler" + card.Canvas.Elements.OfType<Button>().Single().Id + "Instance" + placed.Id + "\"", markup);
+            Assert.Contains(button.Name + "TextBlockText=\"Buy\"", markup);
+            Assert.Contains(button.Name + "Click=\"Handler" + button.Id + "Instance" + placed.Id + "\"", markup);
         }
 
         [Fact]
