@@ -20,15 +20,15 @@ namespace ProtypeTrynsformerWPF.Tests
             Directory.CreateDirectory(Path.Combine(Dir, "assets"));
         }
 
-        public static string Control(string type, string props, int id = 0, string box = "x=\"10\" y=\"20\" w=\"-1\" h=\"-1\"", string inner = "")
+        public static string Control(string type, string props, int id = 0, string box = "x=\"10\" y=\"20\" w=\"-1\" h=\"-1\"")
         {
             return "<control controlID=\"" + id + "\" controlTypeID=\"com.balsamiq.mockups::" + type + "\" " + box +
-                " measuredW=\"80\" measuredH=\"27\" zOrder=\"0\">" + inner + "<controlProperties>" + props + "</controlProperties></control>";
+                " measuredW=\"80\" measuredH=\"27\" zOrder=\"0\"><controlProperties>" + props + "</controlProperties></control>";
         }
 
-        public static string Group(string name, int id, string children)
+        public static string Group(string name, int id, string children, string box = "x=\"0\" y=\"0\" w=\"300\" h=\"200\"")
         {
-            return "<control controlID=\"" + id + "\" controlTypeID=\"__group__\" x=\"0\" y=\"0\" w=\"300\" h=\"200\" measuredW=\"300\" measuredH=\"200\">" +
+            return "<control controlID=\"" + id + "\" controlTypeID=\"__group__\" " + box + " measuredW=\"300\" measuredH=\"200\">" +
                 "<groupChildrenDescriptors>" + children + "</groupChildrenDescriptors><controlProperties><controlName>" + name + "</controlName></controlProperties></control>";
         }
 

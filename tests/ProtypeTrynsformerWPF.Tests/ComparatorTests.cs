@@ -12,8 +12,7 @@ namespace ProtypeTrynsformerWPF.Tests
     {
         static UserInterface Read(params string[] placed)
         {
-            string nested = "<control controlID=\"3\" controlTypeID=\"__group__\" x=\"50\" y=\"50\" w=\"90\" h=\"40\" measuredW=\"90\" measuredH=\"40\">" +
-                "<groupChildrenDescriptors>" + Bmml.Control("Button", "<text>Inner</text>", 4) + "</groupChildrenDescriptors></control>";
+            string nested = Bmml.Group("Inner", 3, Bmml.Control("Button", "<text>Inner</text>", 4), "x=\"50\" y=\"50\" w=\"90\" h=\"40\"");
             return new Bmml()
                 .Symbol(Bmml.Group("Card", 0, Bmml.Control("Button", "<text>Outer</text>", 4) + nested +
                     Bmml.Control("Icon", "<icon>check%7Csmall</icon><customID>E700</customID><text>Labelled</text>", 5)))

@@ -30,9 +30,7 @@ namespace ProtypeTrynsformerWPF.Tests
         [Fact]
         public void GroupMembersMoveByTheGroupAndCarryItsId()
         {
-            string member = Bmml.Control("Button", "<text>In</text>", 1);
-            var elements = Read("<control controlID=\"7\" controlTypeID=\"__group__\" x=\"100\" y=\"50\" w=\"90\" h=\"40\" measuredW=\"90\" measuredH=\"40\">" +
-                "<groupChildrenDescriptors>" + member + "</groupChildrenDescriptors></control>");
+            var elements = Read(Bmml.Group("Box", 7, Bmml.Control("Button", "<text>In</text>", 1), "x=\"100\" y=\"50\" w=\"90\" h=\"40\""));
 
             Assert.Equal(("110,70,740,580", 7), (elements.Single().Margin, elements.Single().GroupId));
         }
