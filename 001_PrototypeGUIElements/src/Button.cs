@@ -168,8 +168,7 @@ namespace PrototypeGUIElements
         }
 
         /// <summary>
-        /// Same contract as CheckBox.SetAttributesForBinding. TabIndex has no case, so it falls to
-        /// the default branch and returns false.
+        /// Same contract as CheckBox.SetAttributesForBinding.
         /// </summary>
         public override bool SetAttributesForBinding(string Name, string Value)
         {
@@ -195,6 +194,9 @@ namespace PrototypeGUIElements
                     return true;
                 case "IsEnabled":
                     IsEnabled = true;
+                    return false;
+                case "TabIndex":
+                    TabIndex = -1;
                     return false;
                 default:
                     break;

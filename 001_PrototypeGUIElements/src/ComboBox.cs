@@ -15,7 +15,7 @@ namespace PrototypeGUIElements
     {
 
         [DefaultValue(true)]
-        [XmlIgnore]
+        [XmlAttribute]
         public bool IsEnabled { get; set; } = true;
 
         [DefaultValue(-1)]
@@ -250,8 +250,8 @@ namespace PrototypeGUIElements
         }
 
         /// <summary>
-        /// Width, Height, ZIndex and IsEnabled are reset to their defaults so the serializer leaves
-        /// them out, and false is returned so the caller writes the binding text itself.
+        /// Width, Height, ZIndex, IsEnabled and TabIndex are reset to their defaults so the serializer
+        /// leaves them out, and false is returned so the caller writes the binding text itself.
         /// </summary>
         public override bool SetAttributesForBinding(string Name, string Value)
         {
@@ -279,6 +279,10 @@ namespace PrototypeGUIElements
 
                 case "IsEnabled":
                     IsEnabled = true;
+                    return false;
+
+                case "TabIndex":
+                    TabIndex = -1;
                     return false;
 
                 case "ItemsSource":

@@ -41,7 +41,7 @@ namespace PrototypeGUIElements
                 if (Content.StackPanel.FontIcon != null)
                 {
                     CSComboBoxInitializer.AppendLine("FontIcon FI" + itemCount + " = new FontIcon();");
-                    CSComboBoxInitializer.AppendLine("FI" + itemCount + ".FontFamily = new FontFamily(\"Segoe MDL2 Assets\");");
+                    CSComboBoxInitializer.AppendLine("FI" + itemCount + ".FontFamily = new FontFamily(\"" + Content.StackPanel.FontIcon.FontFamily + "\");");
                     // A FontSize of -1 means no size was set, so no assignment is emitted.
                     if (Content.StackPanel.FontIcon.FontSize != -1)
                     {
@@ -92,11 +92,9 @@ namespace PrototypeGUIElements
                     }
                     CSComboBoxInitializer.AppendLine("SP" + itemCount + ".Children.Add(TB" + itemCount + ");");
                 }
+                CSComboBoxInitializer.AppendLine("CBI" + itemCount + ".Content = SP" + itemCount + ";");
             }
             
-            // SP is declared only when a StackPanel exists. Without one, this line refers to an
-            // undeclared variable.
-            CSComboBoxInitializer.AppendLine("CBI" + itemCount + ".Content = SP" + itemCount + ";");
             CSComboBoxInitializer.AppendLine(ListName + ".Add(CBI" + itemCount +");");
 
             return CSComboBoxInitializer.ToString();

@@ -67,8 +67,7 @@ namespace PrototypeGUIElements
         public override string GetUCDependecyProperties(string className){
             StringBuilder builder = new StringBuilder();
             builder.Append(GetDProp(className, ChangableProperties));
-            if(Content != null){
-                // Content.StackPanel is dereferenced without a null check here, unlike Serialize.
+            if(Content != null && Content.StackPanel != null){
                 if(Content.StackPanel.TextBlock != null){
                     builder.Append(GetDProp(className, Content.StackPanel.TextBlock.ChangableProperties));
                 }

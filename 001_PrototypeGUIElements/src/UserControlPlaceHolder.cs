@@ -173,9 +173,8 @@ namespace PrototypeGUIElements
                 if (sym.Href != null)
                 {
                     Href = sym.Href;
-                    // The attribute names "Handler" + Id, but the handler written for Href is
-                    // named "Handler{Id}Instance{Id}".
-                    builder.Append("PointerPressed=\"Handler" + Id + "\" ");
+                    // GetHandlerString writes the handler for Href as "Handler{Id}Instance{Id}".
+                    builder.Append("PointerPressed=\"Handler" + Id + "Instance" + Id + "\" ");
                 }
                 foreach (PrototypeGUIElement element in sym.Canvas.Elements)
                 {

@@ -72,21 +72,21 @@ namespace PrototypeGUIElements
                    
                 case "Text":
                     // Mockup text arrives percent-encoded, e.g. "Hello%20World" becomes "Hello
-                    // World".
-                    return Uri.UnescapeDataString(Value);
+                    // World"; quotes, '&' and '<' are then escaped for the attribute.
+                    return System.Security.SecurityElement.Escape(Uri.UnescapeDataString(Value));
                    
                 case "Foreground":
-                    // The mockup stores colours as a decimal integer, written here as hex without
-                    // padding: 16711680 gives "#FF0000", but 255 gives "#FF" and 0 gives "#0".
+                    // The mockup stores colours as a decimal integer, written here as six hex
+                    // digits: 16711680 gives "#FF0000" and 255 gives "#0000FF".
                     // Non-numeric text throws FormatException.
-                    return "#" + Convert.ToInt32(Value).ToString("X");
+                    return "#" + Convert.ToInt32(Value).ToString("X6");
                 case "Color":
-                    return "#" + Convert.ToInt32(Value).ToString("X");
+                    return "#" + Convert.ToInt32(Value).ToString("X6");
                 case "Background":
-                    return "#" + Convert.ToInt32(Value).ToString("X");
+                    return "#" + Convert.ToInt32(Value).ToString("X6");
                    
                 case "BorderBrush":
-                    return "#" + Convert.ToInt32(Value).ToString("X");
+                    return "#" + Convert.ToInt32(Value).ToString("X6");
 
                 case "TextDecorations":
                     if (Value == "true")
@@ -186,15 +186,14 @@ namespace PrototypeGUIElements
                     // Wraps the hex code in a XAML character reference, e.g. "E700" becomes
                     // "&#xE700;".
                     return "&#x"+ Value  +";";
-                // Drops the first character, then cuts at the first '%' if the encoded "%7C"
-                // separator is present. An empty Value throws on Remove. The cut uses the first
-                // '%', which may come before "%7C" when the path holds other escapes.
+                // Drops the first character, then cuts at the encoded "%7C" separator if it is
+                // present. An empty Value throws on Remove.
                 case "Source":
 
                     //Check if path is absolute uri, ind else take relative
                     string q = Value.Remove(0, 1);
                     if (q.Contains("%7C"))
-                        q = q.Remove(q.IndexOf('%'));
+                        q = q.Remove(q.IndexOf("%7C"));
 
                     return  q;
 
@@ -275,12 +274,12 @@ namespace PrototypeGUIElements
                     return "new Thickness(" + Value + ")";
                     
                 case "Text":
-                    // Value is put inside quotes without escaping, so a quote or backslash in it
-                    // ends up in the generated code as it stands.
-                    return "\"" + Value + "\"";
+                    // Backslashes, quotes and line breaks are escaped so the text stays one C#
+                    // string literal.
+                    return "\"" + Value?.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"";
                     
                 case "Foreground":
-                    // "#0" is what the XAML step writes for colour 0; ColorConverter does not read
+                    // "#0" is the unset colour elements start with; ColorConverter does not read
                     // it, so it is swapped for black first. Null also becomes black here, unlike
                     // Background and BorderBrush, where null gives an empty string.
                     if (Value == "#0")
@@ -522,15 +521,15 @@ namespace PrototypeGUIElements
         }
 
         /// <summary>
-        /// Same cleanup as the Source case above: drops the first character, then cuts at the first
-        /// '%' when "%7C" is present.
+        /// Same cleanup as the Source case above: drops the first character, then cuts at "%7C"
+        /// when it is present.
         /// </summary>
         public static string ResolveImageSource(string BalsamiqValue)
         {
             string cleanPath = BalsamiqValue.Remove(0, 1);
             //Check if path is absolute uri, ind else take relative
             if (cleanPath.Contains("%7C"))
-                 cleanPath = cleanPath.Remove(cleanPath.IndexOf('%'));
+                 cleanPath = cleanPath.Remove(cleanPath.IndexOf("%7C"));
             return cleanPath;
         }
 

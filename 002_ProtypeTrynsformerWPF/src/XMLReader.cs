@@ -296,9 +296,8 @@ namespace ProtypeTrynsformerWPF
             int[] margin = new int[4];
             // Each margin is rewritten in the order left, top, right, bottom. The left value is
             // offset by groupX and the top value by groupY when it is smaller than them. Right is
-            // reduced by groupX when it is larger. Any remaining slot that is greater than groupY
-            // is reduced by groupY. A slot that meets no condition keeps the value written for the
-            // previous element.
+            // reduced by groupX and bottom by groupY when it is larger. A slot that meets no
+            // condition keeps its own value.
             foreach (PrototypeGUIElement i in group.Elements)
             {
                 split = Regex.Split(i.Margin, ",");
@@ -321,9 +320,13 @@ namespace ProtypeTrynsformerWPF
                     {
                         margin[x] = n - groupX;
                     }
-                    else if (n > groupY)
+                    else if (x == 3 && n > groupY)
                     {
                         margin[x] = n - groupY;
+                    }
+                    else
+                    {
+                        margin[x] = n;
                     }
                     x++;
                 }
@@ -387,8 +390,8 @@ namespace ProtypeTrynsformerWPF
                 {
                     string href = properties.SelectSingleNode("href").InnerText;
                     // Only the part of the href before the first '%' is kept, so any encoded
-                    // suffix is cut off.
-                    element.Href = href.Substring(0, href.IndexOfAny(new char[] { '%' }));
+                    // suffix is cut off; an href without '%' is kept whole.
+                    element.Href = Utils.PrepareAttributeForCSSerialization("Href", href);
                 }
             }
         }
@@ -425,9 +428,9 @@ namespace ProtypeTrynsformerWPF
                 // getting "#0".
                 if (properties.SelectSingleNode("color").InnerText != "0")
                 {
-                    // Colors are written in decimal in the file and converted to unpadded hex. For
-                    // example, 16711680 becomes "#FF0000", but 255 becomes "#FF", not "#0000FF".
-                    Icon.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                    // Colors are written in decimal in the file and converted to six hex digits. For
+                    // example, 16711680 becomes "#FF0000" and 255 becomes "#0000FF".
+                    Icon.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                 }
             }
             if (properties.SelectSingleNode("icon") != null)
@@ -456,15 +459,14 @@ namespace ProtypeTrynsformerWPF
                 if (labelPosition == "right")
                 {
                     // The icon's width is reduced by half the font size for each label character.
-                    // For example, a 4-character label at size 12 takes 24 off the width. This
-                    // line needs a size property, even though the FontSize check further down
-                    // treats size as optional.
-                    Icon.Width -= textBlock.Text.Length * Convert.ToInt32(properties.SelectSingleNode("size").InnerText) / 2;
+                    // For example, a 4-character label at size 12 takes 24 off the width. Without
+                    // a size property the label's own font size is used.
+                    Icon.Width -= textBlock.Text.Length * (properties.SelectSingleNode("size") != null ? Convert.ToInt32(properties.SelectSingleNode("size").InnerText) : textBlock.FontSize) / 2;
                     x = x + 5 + Icon.Width;
                 }
                 else if (labelPosition == "left")
                 {
-                    Icon.Width -= textBlock.Text.Length * Convert.ToInt32(properties.SelectSingleNode("size").InnerText) / 2;
+                    Icon.Width -= textBlock.Text.Length * (properties.SelectSingleNode("size") != null ? Convert.ToInt32(properties.SelectSingleNode("size").InnerText) : textBlock.FontSize) / 2;
                     // A left label is placed before the icon by moving it back by the shortened
                     // width, plus 20, plus the number of characters in the text.
                     x = x - 20 - Icon.Width - textBlock.Text.Length;
@@ -544,7 +546,7 @@ namespace ProtypeTrynsformerWPF
             }
             if (properties.SelectSingleNode("color") != null)
             {
-                button.Background = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                button.Background = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("href") != null)
             {
@@ -626,10 +628,13 @@ namespace ProtypeTrynsformerWPF
             
             if (properties.SelectSingleNode("color") != null)
             {
-                textBox.Background.SolidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                textBox.Background.SolidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
 
-            textBox.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
+            if (properties.SelectSingleNode("text") != null)
+            {
+                textBox.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
+            }
             if (properties.SelectSingleNode("bold") != null)
             {
                 textBox.FontWeight = "Bold";
@@ -654,7 +659,7 @@ namespace ProtypeTrynsformerWPF
             }
             if (properties.SelectSingleNode("borderColor") != null)
             {
-                textBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X");
+                textBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("backgroundAlpha") != null)
             {
@@ -664,7 +669,7 @@ namespace ProtypeTrynsformerWPF
             }
             if (properties.SelectSingleNode("textColor") != null)
             {
-                textBox.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X");
+                textBox.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("borderStyle") != null)
             {
@@ -700,8 +705,7 @@ namespace ProtypeTrynsformerWPF
 
             if (properties.SelectSingleNode("state") != null)
             {
-                // The value compared here is "disable", not "disabled".
-                if (properties.SelectSingleNode("state").InnerText == "disable")
+                if (properties.SelectSingleNode("state").InnerText == "disabled")
                 {
                     comboBox.IsEnabled = false;
                 }
@@ -716,7 +720,7 @@ namespace ProtypeTrynsformerWPF
             }
             if (properties.SelectSingleNode("color") != null)
             {
-                comboBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                comboBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
 
             // Reads combobox options
@@ -754,7 +758,7 @@ namespace ProtypeTrynsformerWPF
                 }
                 if (properties.SelectSingleNode("textColor") != null)
                 {
-                    textTextColor = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X");
+                    textTextColor = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X6");
                 }
 
                 if (properties.SelectSingleNode("icon") != null)
@@ -797,7 +801,7 @@ namespace ProtypeTrynsformerWPF
                             c.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
                             c.Content.StackPanel.TextBlock = new TextBlock();
                             c.Content.StackPanel.Image = new Image();
-                            c.Content.StackPanel.Image.Source = properties.SelectSingleNode("icon").InnerText;
+                            c.Content.StackPanel.Image.Source = Utils.ResolveImageSource(properties.SelectSingleNode("icon").InnerText);
                             c.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(text[i]);
                             c.Content.StackPanel.TextBlock.FontWeight = textFontWeight;
                             c.Content.StackPanel.TextBlock.FontStyle = textFontStyle;
@@ -821,9 +825,7 @@ namespace ProtypeTrynsformerWPF
                         c.Content = new Content();
                         c.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
                         c.Content.StackPanel.TextBlock = new TextBlock();
-                        // Items without an icon keep the raw text, which is not URL-decoded as it
-                        // is in the other branches.
-                        c.Content.StackPanel.TextBlock.Text = text[i];
+                        c.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(text[i]);
                         c.Content.StackPanel.TextBlock.FontWeight = textFontWeight;
                         c.Content.StackPanel.TextBlock.FontStyle = textFontStyle;
                         c.Content.StackPanel.TextBlock.TextDecorations = textTextDecorations;
@@ -887,7 +889,7 @@ namespace ProtypeTrynsformerWPF
                 checkBox.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
                 if (properties.SelectSingleNode("color") != null)
                 {
-                    checkBox.Content.StackPanel.TextBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                    checkBox.Content.StackPanel.TextBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                 }
                 if (properties.SelectSingleNode("bold") != null)
                 {
@@ -1075,7 +1077,7 @@ namespace ProtypeTrynsformerWPF
 
             if (properties.SelectSingleNode("color") != null)
             {
-                textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
             textBlock.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText.Replace("%B0", "°"));
             if (properties.SelectSingleNode("bold") != null)
@@ -1131,7 +1133,7 @@ namespace ProtypeTrynsformerWPF
             }
             if (properties.SelectSingleNode("color") != null)
             {
-                textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("text") != null)
             {
@@ -1188,7 +1190,7 @@ namespace ProtypeTrynsformerWPF
                 radioButton.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
                 if (properties.SelectSingleNode("color") != null)
                 {
-                    radioButton.Content.StackPanel.TextBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                    radioButton.Content.StackPanel.TextBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                 }
                 if (properties.SelectSingleNode("bold") != null)
                 {
@@ -1327,7 +1329,7 @@ namespace ProtypeTrynsformerWPF
                     }
                     if (properties.SelectSingleNode("color") != null)
                     {
-                        textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                        textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                     }
                     if (properties.SelectSingleNode("bold") != null)
                     {
@@ -1341,11 +1343,10 @@ namespace ProtypeTrynsformerWPF
                     {
                         textBlock.TextDecorations = "Underline";
                     }
-                    // The index goes into hrefs directly, so a list shorter than the text lines
-                    // throws once a marked line goes past its end.
-                    if (hrefs.Length != 0 && hrefs[i] != "")
+                    // Lines past the end of hrefs have no link.
+                    if (i < hrefs.Length && hrefs[i] != "")
                     {
-                        newRadioButton.Href = hrefs[i].Substring(0, hrefs[i].IndexOfAny(new char[] { '%' }));
+                        newRadioButton.Href = Utils.PrepareAttributeForCSSerialization("Href", hrefs[i]);
                         newRadioButton.Checked = "Handler" + newRadioButton.Id;
                     }
                     textBlock.Text = Uri.UnescapeDataString(text[i].Replace("%B0", "°"));
@@ -1441,7 +1442,7 @@ namespace ProtypeTrynsformerWPF
                     }
                     if (properties.SelectSingleNode("color") != null)
                     {
-                        textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                        textBlock.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                     }
                     if (properties.SelectSingleNode("bold") != null)
                     {
@@ -1455,9 +1456,9 @@ namespace ProtypeTrynsformerWPF
                     {
                         textBlock.TextDecorations = "Underline";
                     }
-                    if (hrefs.Length != 0 && hrefs[i] != "")
+                    if (i < hrefs.Length && hrefs[i] != "")
                     {
-                        newCheckBox.Href = hrefs[i].Substring(0, hrefs[i].IndexOfAny(new char[] { '%' }));
+                        newCheckBox.Href = Utils.PrepareAttributeForCSSerialization("Href", hrefs[i]);
                         newCheckBox.Checked = "Handler" + newCheckBox.Id;
                     }
                     textBlock.Text = Uri.UnescapeDataString(text[i].Replace("%B0", "°"));
@@ -1492,10 +1493,10 @@ namespace ProtypeTrynsformerWPF
                 if (properties.SelectSingleNode("color") != null)
                 {
                     SolidColorBrush solidColorBrush = new global::PrototypeGUIElements.SolidColorBrush();
-                    // A color of "0" becomes explicit black instead of the unpadded "#0".
+                    // A color of "0" becomes explicit black.
                     if (properties.SelectSingleNode("color").InnerText != "0")
                     {
-                        solidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                        solidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
                     }
                     else
                     {
@@ -1518,7 +1519,7 @@ namespace ProtypeTrynsformerWPF
                 }
                 if (properties.SelectSingleNode("borderColor") != null)
                 {
-                    border.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X");
+                    border.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X6");
                 }
                 if (properties.SelectSingleNode("borderStyle") != null)
                 {
@@ -1560,7 +1561,7 @@ namespace ProtypeTrynsformerWPF
                 
             if (properties.SelectSingleNode("color") != null)
             {
-                textBox.Background.SolidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X");
+                textBox.Background.SolidColorBrush.Color = "#" + Convert.ToInt32(properties.SelectSingleNode("color").InnerText).ToString("X6");
             }
 
             if (properties.SelectSingleNode("backgroundAlpha") != null)
@@ -1594,11 +1595,11 @@ namespace ProtypeTrynsformerWPF
             
             if (properties.SelectSingleNode("borderColor") != null)
             {
-                textBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X");
+                textBox.BorderBrush = "#" + Convert.ToInt32(properties.SelectSingleNode("borderColor").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("textColor") != null)
             {
-                textBox.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X");
+                textBox.Foreground = "#" + Convert.ToInt32(properties.SelectSingleNode("textColor").InnerText).ToString("X6");
             }
             if (properties.SelectSingleNode("verticalScrollbar") != null)
             {

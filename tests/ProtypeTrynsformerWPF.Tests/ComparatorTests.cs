@@ -49,5 +49,26 @@ namespace ProtypeTrynsformerWPF.Tests
             string button = ui.UserControls[0].Canvas.Elements[0].Name;
             Assert.Contains(button + "Margin=\"40,30,260,170\"", ui.Pages[0].Canvas.Elements[0].Serialize());
         }
+
+        [Fact]
+        public void GroupLinksComboItemsAndRotationOverrides()
+        {
+            UserInterface ui = new Bmml()
+                .Symbol(Bmml.Group("Form", 0, Bmml.Control("RadioButtonGroup", "<text>%28o%29%20One%0A%28%20%29%20Two</text>", 1) +
+                    Bmml.Control("ComboBox", "<text>A%0AB</text>", 2) + Bmml.Control("Image", "<src>./assets/logo.png</src>", 3)))
+                .Mockup("Page1", Bmml.Placed("Form", Override("1", "<text>%28o%29%20One%0A%28%20%29%20Two</text><hrefs>Page2</hrefs>") +
+                    Override("2", "<text>C%20c%0AD</text>") + Override("3", "<rotation>45</rotation>")))
+                .Read();
+
+            var elements = ui.UserControls[0].Canvas.Elements;
+            var placed = (UserControlPlaceHolder)ui.Pages[0].Canvas.Elements[0];
+            string markup = placed.Serialize();
+            var radios = elements.OfType<RadioButton>().ToArray();
+            Assert.Contains(radios[0].Name + "Checked=\"Handler" + radios[0].Id + "Instance", markup);
+            Assert.DoesNotContain(radios[1].Name + "Checked", markup);
+            Assert.Equal("C c", placed.ChangableProperties.Single(p => p.Name == "ItemsSource").NewComboItems[0].Content.StackPanel.TextBlock.Text);
+            Image image = elements.OfType<Image>().Single();
+            Assert.Contains("Angle=\"{x:Bind " + image.Name + "Angle}\"", image.Serialize());
+        }
     }
 }

@@ -21,8 +21,8 @@ namespace ProtypeTrynsformerWPF.Support
         {
             foreach (Page current in UI.Pages)
             {
-                // This path does not include Dir, so the file is written relative to the working
-                // directory; ".bmml" is removed from the page name first.
+                // The page name is the mockup's full path, so the file lands beside the mockup;
+                // ".bmml" is removed from the page name first.
                 System.IO.File.WriteAllText(current.Name.Replace(".bmml", "") + ".xaml.cs", current.SerializeCode());
             }
         }

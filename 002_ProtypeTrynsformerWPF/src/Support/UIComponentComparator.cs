@@ -1235,7 +1235,7 @@ namespace ProtypeTrynsformerWPF.Support
                     UCPlaceholder,
                     textBox.Name + "Text"
                     );
-                if (ctrProp.SelectSingleNode("text").InnerText.Length > textBox.Text.Length && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
+                if (ctrProp.SelectSingleNode("text").InnerText.Length > (textBox.Text ?? "").Length && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
                 {
                     if (ctrProp.SelectSingleNode("size") != null)
                     {
@@ -1327,7 +1327,7 @@ namespace ProtypeTrynsformerWPF.Support
                 }
                 if (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText) > textBox.FontSize && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
                 {
-                    if (ctrProp.SelectSingleNode("text") != null && !(ctrProp.SelectSingleNode("text").InnerText.Length > textBox.Text.Length))
+                    if (ctrProp.SelectSingleNode("text") != null && !(ctrProp.SelectSingleNode("text").InnerText.Length > (textBox.Text ?? "").Length))
                     {
                         int twl = 30 + (ctrProp.SelectSingleNode("text").InnerText.Length) * (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText)) / 2;
                         if (twl > textBox.Width)
@@ -1345,7 +1345,7 @@ namespace ProtypeTrynsformerWPF.Support
                     }
                     else if (ctrProp.SelectSingleNode("text") == null)
                     {
-                        int twl = 30 + (textBox.Text.Length) * (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText)) / 2;
+                        int twl = 30 + ((textBox.Text ?? "").Length) * (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText)) / 2;
                         if (twl > textBox.Width)
                         {
                             Utils.PrepareUCOverridePropertyData(
@@ -1538,9 +1538,9 @@ namespace ProtypeTrynsformerWPF.Support
             }
             if (ctrProp.SelectSingleNode("textColor") != null)
             {
-                // The numeric colour is written as hex without padding. For example, 16711680
-                // gives "#FF0000", while 255 gives "#FF".
-                textColor = "#" + Convert.ToInt32(ctrProp.SelectSingleNode("textColor").InnerText).ToString("X");
+                // The numeric colour is written as six hex digits. For example, 16711680 gives
+                // "#FF0000" and 255 gives "#0000FF".
+                textColor = "#" + Convert.ToInt32(ctrProp.SelectSingleNode("textColor").InnerText).ToString("X6");
             }
 
             if (ctrProp.SelectSingleNode("icon") != null)
@@ -1557,8 +1557,6 @@ namespace ProtypeTrynsformerWPF.Support
                         item.Content.StackPanel.FontIcon.Glyph = ctrProp.SelectSingleNode("customID").InnerText;
                         item.Content.StackPanel.FontIcon.FontSize = Utils.ResolveIconSize(ctrProp.SelectSingleNode("icon").InnerText);
                         item.Content.StackPanel.FontIcon.Foreground = textColor;
-                        // Icon items unescape the item text. Plain items further down use the text
-                        // exactly as split.
                         item.Content.StackPanel.TextBlock.Text =Uri.UnescapeDataString(comboItems[i]);
                         item.Content.StackPanel.TextBlock.FontWeight = bold;
                         item.Content.StackPanel.TextBlock.FontStyle = italic;
@@ -1581,7 +1579,7 @@ namespace ProtypeTrynsformerWPF.Support
                         item.Content.StackPanel.Image = new Image();
                         // Without customID, the icon value is treated as an image source rather
                         // than a glyph.
-                        item.Content.StackPanel.Image.Source = ctrProp.SelectSingleNode("icon").InnerText;
+                        item.Content.StackPanel.Image.Source = Utils.ResolveImageSource(ctrProp.SelectSingleNode("icon").InnerText);
 
                         item.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(comboItems[i]);
                         item.Content.StackPanel.TextBlock.FontWeight = bold;
@@ -1601,7 +1599,7 @@ namespace ProtypeTrynsformerWPF.Support
                     item.Content = new Content();
                     item.Content.StackPanel = new StackPanel();
                     item.Content.StackPanel.TextBlock = new TextBlock();
-                    item.Content.StackPanel.TextBlock.Text = comboItems[i];
+                    item.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(comboItems[i]);
                     item.Content.StackPanel.TextBlock.FontWeight = bold;
                     item.Content.StackPanel.TextBlock.FontStyle = italic;
                     item.Content.StackPanel.TextBlock.TextDecorations = underline;
@@ -2071,15 +2069,15 @@ namespace ProtypeTrynsformerWPF.Support
                 // create fake border
                 if (image.Border == null)
                 {
-                    // The fake border starts with zero thickness and the image's original margin
-                    // and size. Instances switch it on through BorderThickness.
+                    // The fake border starts with zero thickness and the instance margin and size
+                    // tracked above. Instances switch it on through BorderThickness.
                     Border border = new Border();
                     border.BorderBrush = "Black";
                     border.BorderThickness = "0,0,0,0";
-                    border.Margin = image.Margin;
+                    border.Margin = imageMargin;
                     uc.Canvas.Elements.Add(border);
-                    border.Height = image.Height;
-                    border.Width = image.Width;
+                    border.Height = imageHeight;
+                    border.Width = imageWidth;
                     image.Border = border;
                 }
                 string newBorderStyle;
@@ -2104,6 +2102,14 @@ namespace ProtypeTrynsformerWPF.Support
             }
             if (ctrProp.SelectSingleNode("rotation") != null)
             {
+                if (image.RenderTransform == null)
+                {
+                    image.RenderTransform = new RenderTransform();
+                }
+                if (image.RenderTransform.RotateTransform == null)
+                {
+                    image.RenderTransform.RotateTransform = new RotateTransform();
+                }
                 Utils.PrepareUCOverridePropertyData(
                     "int",
                     "Angle",
@@ -2708,12 +2714,11 @@ namespace ProtypeTrynsformerWPF.Support
                                     rbs[i].Name + "TextFontSize"
                                     );
                             }
-                            if (hrefs.Length != 0 && hrefs[i] != "")
+                            if (i < hrefs.Length && hrefs[i] != "")
                             {
                                 // Only the part before the first '%' is compared with the current
-                                // href, so each href is expected to contain a '%'. The full string
-                                // is stored here.
-                                if (rbs[i].Href != hrefs[i].Substring(0, hrefs[i].IndexOfAny(new char[] { '%' })))
+                                // href. The full string is stored here.
+                                if (rbs[i].Href != Utils.PrepareAttributeForCSSerialization("Href", hrefs[i]))
                                 {
                                     rbs[i].IsHrefDepProp = true;
                                     if (!rbs[i].IsActive())
@@ -2795,9 +2800,9 @@ namespace ProtypeTrynsformerWPF.Support
                             rbh.Name + "TextFontSize"
                             );
                     }
-                    if (hrefs.Length != 0 && hrefs[j] != "")
+                    if (j < hrefs.Length && hrefs[j] != "")
                     {
-                        if (rbs[j].Href != hrefs[j].Substring(0, hrefs[j].IndexOfAny(new char[] { '%' })))
+                        if (rbs[j].Href != Utils.PrepareAttributeForCSSerialization("Href", hrefs[j]))
                         {
                             rbs[j].IsHrefDepProp = true;
                             if (!rbs[j].IsActive())
@@ -2805,7 +2810,7 @@ namespace ProtypeTrynsformerWPF.Support
                                 rbs[j].Href = "Placeholder";
                             }
                             // Here only the part of the href before the first '%' is stored.
-                            UCPlaceholder.OverridenHrefs.Add(rbh.Id, hrefs[j].Substring(0, hrefs[j].IndexOfAny(new char[] { '%' })));
+                            UCPlaceholder.OverridenHrefs.Add(rbh.Id, Utils.PrepareAttributeForCSSerialization("Href", hrefs[j]));
                         }
                     }
                     j++;
@@ -3016,9 +3021,9 @@ namespace ProtypeTrynsformerWPF.Support
                                     chbs[i].Name + "TextFontSize"
                                     );
                             }
-                            if (hrefs.Length != 0 && hrefs[i] != "")
+                            if (i < hrefs.Length && hrefs[i] != "")
                             {
-                                if (chbs[i].Href != hrefs[i].Substring(0, hrefs[i].IndexOfAny(new char[] { '%' })))
+                                if (chbs[i].Href != Utils.PrepareAttributeForCSSerialization("Href", hrefs[i]))
                                 {
                                     chbs[i].IsHrefDepProp = true;
                                     if (!chbs[i].IsActive())
@@ -3097,9 +3102,9 @@ namespace ProtypeTrynsformerWPF.Support
                             chb.Name + "TextFontSize"
                             );
                     }
-                    if (hrefs.Length != 0 && hrefs[j] != "")
+                    if (j < hrefs.Length && hrefs[j] != "")
                     {
-                        if (chbs[j].Href != hrefs[j].Substring(0, hrefs[j].IndexOfAny(new char[] { '%' })))
+                        if (chbs[j].Href != Utils.PrepareAttributeForCSSerialization("Href", hrefs[j]))
                         {
                             chbs[j].IsHrefDepProp = true;
                             if (!chbs[j].IsActive())
@@ -3107,7 +3112,7 @@ namespace ProtypeTrynsformerWPF.Support
                                 chbs[j].Href = "Placeholder";
                             }
                             // Only the part of the href before the first '%' is stored.
-                            UCPlaceholder.OverridenHrefs.Add(chb.Id, hrefs[j].Substring(0, hrefs[j].IndexOfAny(new char[] { '%' })));
+                            UCPlaceholder.OverridenHrefs.Add(chb.Id, Utils.PrepareAttributeForCSSerialization("Href", hrefs[j]));
                         }
                     }
                     j++;

@@ -107,14 +107,17 @@ namespace ProtypeTrynsformerWPF.ViewModel
         public void CheckFiles()
         {
             // Only top-level .bmml files count as mockups; the names list is for display and the
-            // full paths are passed to the reader.
+            // full paths are passed to the reader. A folder chosen before is forgotten.
+            MockupsNames.Clear();
+            Mockups.Clear();
+            Symbols = null;
             var files = System.IO.Directory.EnumerateFiles(xr.Dir, "*.bmml");
             foreach (string currentFile in files)
             {
                 MockupsNames.Add(System.IO.Path.GetFileName(currentFile));
                 Mockups.Add(currentFile);
             }
-            // Without an assets subfolder, Symbols stays as it was and no symbol file is used.
+            // Without an assets subfolder, Symbols stays null and no symbol file is used.
             if (!System.IO.Directory.Exists(xr.Dir + "/assets"))
             {
                 return;
@@ -167,6 +170,8 @@ namespace ProtypeTrynsformerWPF.ViewModel
         }
         public void GetImages()
         {
+            ImagesNames.Clear();
+            Images.Clear();
             try
             {
                 var files = System.IO.Directory.EnumerateFiles(Dir + "/assets");
