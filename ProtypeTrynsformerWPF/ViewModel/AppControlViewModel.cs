@@ -18,7 +18,7 @@ namespace ProtypeTrynsformerWPF.ViewModel
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
         private XMLReader xr;
         private Support.XMLPrinter xp;
-        private Support.CShrapPrinter csp;
+        private Support.CSharpPrinter csp;
 
         public string Symbols { get; set; }
         public ObservableCollection<string> MockupsNames { get; set; } = new ObservableCollection<string>();
@@ -41,7 +41,7 @@ namespace ProtypeTrynsformerWPF.ViewModel
         {
             xr = new XMLReader();
             xp = new Support.XMLPrinter();
-            csp = new Support.CShrapPrinter();
+            csp = new Support.CSharpPrinter();
         }
 
         private ICommand _getDirPathCmd;

@@ -61,7 +61,7 @@ namespace ProtypeTrynsformerWPF.Tests
                 element.Serialize();
             }
 
-            var printer = new CShrapPrinter { UI = ui, Dir = bmml.Dir };
+            var printer = new CSharpPrinter { UI = ui, Dir = bmml.Dir };
             printer.SerializePageClases();
             printer.SerializeUserControlClases();
 

@@ -8,7 +8,7 @@ namespace ProtypeTrynsformerWPF.Support
 {
     // This class is responsibe for serializeing
     // Program Classes to C#
-    class CShrapPrinter
+    class CSharpPrinter
     {
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
