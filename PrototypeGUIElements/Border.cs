@@ -110,13 +110,13 @@ namespace PrototypeGUIElements
 
                 using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
                 {
-                        XmlSerializer x = new XmlSerializer(typeof(Border));
-                        XmlSerializerNamespaces for_ucs = new XmlSerializerNamespaces();
+                        XmlSerializer serializer = new XmlSerializer(typeof(Border));
+                        XmlSerializerNamespaces XmlNameSpaces = new XmlSerializerNamespaces();
                         // The empty mapping suppresses the default xsi and xsd declarations in the
                         // output.
-                        for_ucs.Add("", "");
-                        for_ucs.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-                        x.Serialize(xmlWriter, this, for_ucs);
+                        XmlNameSpaces.Add("", "");
+                        XmlNameSpaces.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                        serializer.Serialize(xmlWriter, this, XmlNameSpaces);
                     
                 }
                 serialized = stringWriter.ToString();

@@ -96,7 +96,7 @@ namespace PrototypeGUIElements
 
             StringBuilder ChangableProps = new StringBuilder();
             StringBuilder FontIconProp = new StringBuilder();
-            StringBuilder TextBBlockProp = new StringBuilder();
+            StringBuilder TextBlockProp = new StringBuilder();
 
             bool Overriden;
             foreach (UCOverridePropertyData data in ChangableProperties)
@@ -119,7 +119,7 @@ namespace PrototypeGUIElements
                         Overriden = StackPanel.StackPanel.TextBlock.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
                         if (!Overriden)
                         {
-                            TextBBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
+                            TextBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
                             StackPanel.StackPanel.TextBlock.FontSize = -1;
                         }
                     }
@@ -145,14 +145,14 @@ namespace PrototypeGUIElements
                 ws.OmitXmlDeclaration = true;
                 ws.NewLineOnAttributes = true;
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-                using (XmlWriter writer1 = XmlWriter.Create(writer, ws))
+                using (XmlWriter xmlWriter = XmlWriter.Create(writer, ws))
                 {
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(Button));
-                    XmlSerializerNamespaces ns1 = new XmlSerializerNamespaces();
+                    XmlSerializer serializer = new XmlSerializer(typeof(Button));
+                    XmlSerializerNamespaces XmlNameSpaces = new XmlSerializerNamespaces();
 
-                    ns1.Add("", "");
-                    ns1.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-                    serializer1.Serialize(writer1, this, ns1);
+                    XmlNameSpaces.Add("", "");
+                    XmlNameSpaces.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                    serializer.Serialize(xmlWriter, this, XmlNameSpaces);
                 }
                 serializedString = writer.ToString();
             }
@@ -162,7 +162,7 @@ namespace PrototypeGUIElements
             serializedString = serializedString.Replace("xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\"", "");
             // Offset 7 is the length of "<Button", so the attributes follow the element name.
             serializedString = serializedString.Insert(7, ChangableProps.ToString());
-            serializedString = serializedString.Replace("FontSize=\"-1\"", TextBBlockProp.ToString());
+            serializedString = serializedString.Replace("FontSize=\"-1\"", TextBlockProp.ToString());
             serializedString = serializedString.Replace("FontSize=\"-2\"", FontIconProp.ToString());
             return serializedString;
         }

@@ -89,7 +89,7 @@ namespace PrototypeGUIElements
             string serializedString = "";
 
             StringBuilder ChangableProps = new StringBuilder();
-            StringBuilder TextBBlockProp = new StringBuilder();
+            StringBuilder TextBlockProp = new StringBuilder();
             StringBuilder FontIconProp = new StringBuilder();
 
             bool Overriden;
@@ -114,7 +114,7 @@ namespace PrototypeGUIElements
                         Overriden = Content.StackPanel.TextBlock.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
                         if (!Overriden)
                         {
-                            TextBBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
+                            TextBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
                             // A FontSize of -1 marks where the TextBlock's binding attributes go.
                             // Line 169 swaps that attribute for the collected text.
                             Content.StackPanel.TextBlock.FontSize = -1;
@@ -144,16 +144,16 @@ namespace PrototypeGUIElements
                 ws.OmitXmlDeclaration = true;
                 ws.NewLineOnAttributes = true;
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-                using (XmlWriter writer1 = XmlWriter.Create(writer, ws))
+                using (XmlWriter xmlWriter = XmlWriter.Create(writer, ws))
                 {
-                    XmlSerializer serializer1 = new XmlSerializer(typeof(CheckBox));
-                    XmlSerializerNamespaces ns1 = new XmlSerializerNamespaces();
+                    XmlSerializer serializer = new XmlSerializer(typeof(CheckBox));
+                    XmlSerializerNamespaces XmlNameSpaces = new XmlSerializerNamespaces();
 
                     // The empty prefix mapping keeps XmlSerializer from adding the xsi and xsd
                     // namespace declarations.
-                    ns1.Add("", "");
-                    ns1.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-                    serializer1.Serialize(writer1, this, ns1);
+                    XmlNameSpaces.Add("", "");
+                    XmlNameSpaces.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                    serializer.Serialize(xmlWriter, this, XmlNameSpaces);
                 }
                 serializedString = writer.ToString();
             }
@@ -165,7 +165,7 @@ namespace PrototypeGUIElements
             // Offset 9 is the length of "<CheckBox", so the binding attributes are inserted right
             // after the element name.
             serializedString = serializedString.Insert(9, ChangableProps.ToString());
-            serializedString = serializedString.Replace("FontSize=\"-1\"", TextBBlockProp.ToString());
+            serializedString = serializedString.Replace("FontSize=\"-1\"", TextBlockProp.ToString());
             serializedString = serializedString.Replace("FontSize=\"-2\"", FontIconProp.ToString());
             return serializedString;
         }

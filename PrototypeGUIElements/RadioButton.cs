@@ -144,13 +144,13 @@ namespace PrototypeGUIElements
 
                 using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
                 {
-                        XmlSerializer x = new XmlSerializer(typeof(RadioButton));
-                        XmlSerializerNamespaces for_ucs = new XmlSerializerNamespaces();
+                        XmlSerializer serializer = new XmlSerializer(typeof(RadioButton));
+                        XmlSerializerNamespaces XmlNameSpaces = new XmlSerializerNamespaces();
                         // An empty prefix mapping keeps XmlSerializer from writing the xsi and xsd
                         // namespace declarations.
-                        for_ucs.Add("", "");
-                        for_ucs.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-                        x.Serialize(xmlWriter, this, for_ucs);
+                        XmlNameSpaces.Add("", "");
+                        XmlNameSpaces.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                        serializer.Serialize(xmlWriter, this, XmlNameSpaces);
                     
                 }
                 serialized = stringWriter.ToString();

@@ -129,12 +129,12 @@ namespace PrototypeGUIElements
 
                 using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
                 {
-                    XmlSerializer x = new XmlSerializer(typeof(TextBox));
-                    XmlSerializerNamespaces for_ucs = new XmlSerializerNamespaces();
+                    XmlSerializer serializer = new XmlSerializer(typeof(TextBox));
+                    XmlSerializerNamespaces XmlNameSpaces = new XmlSerializerNamespaces();
                     // Empty-prefix mapping keeps the xsi and xsd declarations out of the output.
-                    for_ucs.Add("", "");
-                    for_ucs.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
-                    x.Serialize(xmlWriter, this, for_ucs);
+                    XmlNameSpaces.Add("", "");
+                    XmlNameSpaces.Add("x", "http://schemas.microsoft.com/winfx/2006/xaml");
+                    serializer.Serialize(xmlWriter, this, XmlNameSpaces);
 
                 }
                 serialized = stringWriter.ToString();

@@ -93,11 +93,11 @@ namespace PrototypeGUIElements
                 ws.Indent = true;
                 ws.OmitXmlDeclaration = true;
                 ws.NewLineOnAttributes = true;
-                using (XmlWriter writer1 = XmlWriter.Create(writer, ws))
+                using (XmlWriter xmlWriter = XmlWriter.Create(writer, ws))
                 {
                     // XamlWriter writes only the root element, using its CLR namespace. The
                     // elements are serialized separately.
-                    XamlWriter.Save(this, writer1);
+                    XamlWriter.Save(this, xmlWriter);
                 }
                 serializedString = writer.ToString();
             }
@@ -157,7 +157,7 @@ namespace PrototypeGUIElements
 
             CodeFile.AppendLine();
 
-            #region ComboBoxItemIninitialization
+            #region ComboBoxItemInitialization
             // Combo box item setup is emitted before InitializeComponent so the lists exist when
             // the XAML loads.
             foreach (PrototypeGUIElement element in Canvas.Elements)

@@ -564,7 +564,7 @@ namespace PrototypeGUIElements
         /// </summary>
         public static void PrepareUCOverridePropertyData(string _DataType, string _Name, string NewValue, string OldValue,
                                                                 PrototypeGUIElement element, UserControlPlaceHolder UCPlaceholder,
-                                                                string OPNanme)
+                                                                string _OverridingPropertyName)
         {
             element.HasUCChangableProperites = true;
             UCOverridePropertyData UCOverData = new UCOverridePropertyData()
@@ -573,7 +573,7 @@ namespace PrototypeGUIElements
                 Name = _Name,
                 NewValue = NewValue,
                 OldValue = OldValue,
-                OverridingPropertyName = OPNanme
+                OverridingPropertyName = _OverridingPropertyName
             };
             bool IsExists = false;
             // TryGetValue leaves IsExists false when the name is missing, so a new name is added.
@@ -612,8 +612,8 @@ namespace PrototypeGUIElements
             if (destinationType == typeof(string))
             {
                 // The cast throws InvalidCastException when the value is not a ZIndex.
-                ZIndex UIE = (ZIndex)value;
-                return UIE.Value.ToString();
+                ZIndex zIndex = (ZIndex)value;
+                return zIndex.Value.ToString();
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
