@@ -106,7 +106,6 @@ namespace PrototypeGUIElements
                     OmitXmlDeclaration = true,
                     NewLineOnAttributes = true
                 };
-                XmlSerializerNamespaces ns = new System.Xml.Serialization.XmlSerializerNamespaces();
 
                 using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
                 {

@@ -144,7 +144,6 @@ namespace PrototypeGUIElements
                 ws.Indent = true;
                 ws.OmitXmlDeclaration = true;
                 ws.NewLineOnAttributes = true;
-                XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
                 using (XmlWriter xmlWriter = XmlWriter.Create(writer, ws))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(Button));

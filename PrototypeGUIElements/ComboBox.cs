@@ -223,7 +223,6 @@ namespace PrototypeGUIElements
                 settings.OmitXmlDeclaration = true;
                 settings.NewLineOnAttributes = true;
                 
-                var ns = new XmlSerializerNamespaces();
                 using (XmlWriter writer = XmlWriter.Create(sw, settings))
                 {
                     var serializer = new XmlSerializer(typeof(ComboBox));
@@ -246,7 +245,7 @@ namespace PrototypeGUIElements
             // Offset 9 is just past "<ComboBox", so extra bindings land as attributes of the
             // opening tag.
             xml = xml.Insert(9, MultipleBindings.ToString());
-            return xml; ;
+            return xml;
         }
 
         /// <summary>

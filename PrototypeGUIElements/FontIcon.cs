@@ -90,7 +90,6 @@ namespace PrototypeGUIElements
                 settings.Indent = true;
                 settings.OmitXmlDeclaration = true;
                 settings.NewLineOnAttributes = true;
-                var ns = new XmlSerializerNamespaces();
                 using (XmlWriter writer = XmlWriter.Create(sw, settings))
                 {
                     var serializer = new XmlSerializer(typeof(FontIcon));
@@ -105,7 +104,7 @@ namespace PrototypeGUIElements
             xml = xml.Replace("xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\"", "");
             // Offset 9 is just past "<FontIcon" in the serialized text.
             xml = xml.Insert(9, MultipleBindings.ToString());
-            return xml; ;
+            return xml;
         }
 
         public override bool SetAttributesForBinding(string Name, string Value)

@@ -87,7 +87,6 @@ namespace PrototypeGUIElements
                 settings.Indent = true;
                 settings.OmitXmlDeclaration = true;
                 settings.NewLineOnAttributes = true;
-                var ns = new XmlSerializerNamespaces();
                 using (XmlWriter writer = XmlWriter.Create(sw, settings))
                 {
                     var serializer = new XmlSerializer(typeof(Image));

@@ -45,7 +45,7 @@ namespace PrototypeGUIElements
 
         [XmlAttribute]
         [DefaultValue("Visible")]
-        public new string Visibility { get; set; } = "Visible";
+        public string Visibility { get; set; } = "Visible";
 
         /// <summary>
         /// Registers the properties a user control may expose as dependency properties; a repeated
@@ -140,7 +140,6 @@ namespace PrototypeGUIElements
                     OmitXmlDeclaration = true,
                     NewLineOnAttributes = true
                 };
-                XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
 
                 using (XmlWriter xmlWriter = XmlWriter.Create(stringWriter, settings))
                 {

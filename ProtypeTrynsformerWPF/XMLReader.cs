@@ -85,7 +85,6 @@ namespace ProtypeTrynsformerWPF
             log.Info("Loading Symbols");
             data.Load(filePath);
             UserControl userControl;
-            XmlNode mockup = data.SelectSingleNode("mockup");
             XmlNode controls = data.SelectSingleNode("/mockup/controls");
             XmlNodeList Controls = controls.SelectNodes("control");
 
@@ -165,7 +164,7 @@ namespace ProtypeTrynsformerWPF
                 XmlNode properties = control.SelectSingleNode("controlProperties");
                 // The control type is matched exactly as written in the file. Type ids that differ
                 // in any way fall through to the default branch.
-                switch (Convert.ToString(control.Attributes.GetNamedItem("controlTypeID").Value))
+                switch (control.Attributes.GetNamedItem("controlTypeID").Value)
                 {
                     case "com.balsamiq.mockups::Button":
                         log.Info("Reading Button");
@@ -352,7 +351,7 @@ namespace ProtypeTrynsformerWPF
             int y = Convert.ToInt32(control.Attributes.GetNamedItem("y").Value);
             // x, y, w and h are required attributes. Convert.ToInt32 throws when an attribute is
             // missing, because GetNamedItem then returns null.
-            int width = Convert.ToInt32(control.Attributes.GetNamedItem("w").Value); ;
+            int width = Convert.ToInt32(control.Attributes.GetNamedItem("w").Value);
             int height = Convert.ToInt32(control.Attributes.GetNamedItem("h").Value);
 
             // A width of -1 means the tool sizes the control itself. In that case the measured
@@ -558,7 +557,7 @@ namespace ProtypeTrynsformerWPF
             if (properties.SelectSingleNode("icon") != null || properties.SelectSingleNode("text") != null)
             {
                 button.StackPanel = new Content();
-                button.StackPanel.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                button.StackPanel.StackPanel = new PrototypeGUIElements.StackPanel();
             }
             if (properties.SelectSingleNode("icon") != null)
             {
@@ -623,7 +622,7 @@ namespace ProtypeTrynsformerWPF
             if (properties.SelectSingleNode("color") != null || properties.SelectSingleNode("backgroundAlpha") != null)
             {
                 textBox.Background = new Background();
-                textBox.Background.SolidColorBrush = new global::PrototypeGUIElements.SolidColorBrush();
+                textBox.Background.SolidColorBrush = new PrototypeGUIElements.SolidColorBrush();
             }
             
             if (properties.SelectSingleNode("color") != null)
@@ -769,7 +768,7 @@ namespace ProtypeTrynsformerWPF
                         {
                             ComboBoxItem c = new ComboBoxItem();
                             c.Content = new Content();
-                            c.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                            c.Content.StackPanel = new PrototypeGUIElements.StackPanel();
                             c.Content.StackPanel.TextBlock = new TextBlock();
                             c.Content.StackPanel.FontIcon = new PrototypeGUIElements.FontIcon();
                             c.Content.StackPanel.FontIcon.Glyph = "&#x" + properties.SelectSingleNode("customID").InnerText + ";";
@@ -798,7 +797,7 @@ namespace ProtypeTrynsformerWPF
                         {
                             ComboBoxItem c = new ComboBoxItem();
                             c.Content = new Content();
-                            c.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                            c.Content.StackPanel = new PrototypeGUIElements.StackPanel();
                             c.Content.StackPanel.TextBlock = new TextBlock();
                             c.Content.StackPanel.Image = new Image();
                             c.Content.StackPanel.Image.Source = Utils.ResolveImageSource(properties.SelectSingleNode("icon").InnerText);
@@ -823,7 +822,7 @@ namespace ProtypeTrynsformerWPF
                     {
                         ComboBoxItem c = new ComboBoxItem();
                         c.Content = new Content();
-                        c.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                        c.Content.StackPanel = new PrototypeGUIElements.StackPanel();
                         c.Content.StackPanel.TextBlock = new TextBlock();
                         c.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(text[i]);
                         c.Content.StackPanel.TextBlock.FontWeight = textFontWeight;
@@ -881,7 +880,7 @@ namespace ProtypeTrynsformerWPF
             if (properties.SelectSingleNode("text") != null || properties.SelectSingleNode("icon") != null)
             {
                 checkBox.Content = new Content();
-                checkBox.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                checkBox.Content.StackPanel = new PrototypeGUIElements.StackPanel();
             }
             if (properties.SelectSingleNode("text") != null)
             {
@@ -1182,7 +1181,7 @@ namespace ProtypeTrynsformerWPF
             if (properties.SelectSingleNode("text") != null || properties.SelectSingleNode("icon") != null)
             {
                 radioButton.Content = new Content();
-                radioButton.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                radioButton.Content.StackPanel = new PrototypeGUIElements.StackPanel();
             }
             if (properties.SelectSingleNode("text") != null)
             {
@@ -1351,7 +1350,7 @@ namespace ProtypeTrynsformerWPF
                     }
                     textBlock.Text = Uri.UnescapeDataString(text[i].Replace("%B0", "°"));
                     newRadioButton.Content = new Content();
-                    newRadioButton.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                    newRadioButton.Content.StackPanel = new PrototypeGUIElements.StackPanel();
                     newRadioButton.Content.StackPanel.TextBlock = textBlock;
 
                     elements.Add(newRadioButton);
@@ -1463,7 +1462,7 @@ namespace ProtypeTrynsformerWPF
                     }
                     textBlock.Text = Uri.UnescapeDataString(text[i].Replace("%B0", "°"));
                     newCheckBox.Content = new Content();
-                    newCheckBox.Content.StackPanel = new global::PrototypeGUIElements.StackPanel();
+                    newCheckBox.Content.StackPanel = new PrototypeGUIElements.StackPanel();
                     newCheckBox.Content.StackPanel.TextBlock = textBlock;
 
                     elements.Add(newCheckBox);
@@ -1486,13 +1485,13 @@ namespace ProtypeTrynsformerWPF
             border.Name = "Border" + border.Id;
 
             border.Background = new Background();
-            border.Background.SolidColorBrush = new global::PrototypeGUIElements.SolidColorBrush();
+            border.Background.SolidColorBrush = new PrototypeGUIElements.SolidColorBrush();
             border.Background.SolidColorBrush.Color = "#FFFFFF";
             if (properties != null)
             {
                 if (properties.SelectSingleNode("color") != null)
                 {
-                    SolidColorBrush solidColorBrush = new global::PrototypeGUIElements.SolidColorBrush();
+                    SolidColorBrush solidColorBrush = new PrototypeGUIElements.SolidColorBrush();
                     // A color of "0" becomes explicit black.
                     if (properties.SelectSingleNode("color").InnerText != "0")
                     {
@@ -1556,7 +1555,7 @@ namespace ProtypeTrynsformerWPF
             if (properties.SelectSingleNode("color") != null || properties.SelectSingleNode("backgroundAlpha") != null)
             {
                 textBox.Background = new Background();
-                textBox.Background.SolidColorBrush = new global::PrototypeGUIElements.SolidColorBrush();
+                textBox.Background.SolidColorBrush = new PrototypeGUIElements.SolidColorBrush();
             }
                 
             if (properties.SelectSingleNode("color") != null)
