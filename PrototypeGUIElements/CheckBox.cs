@@ -116,7 +116,7 @@ namespace PrototypeGUIElements
                         {
                             TextBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
                             // A FontSize of -1 marks where the TextBlock's binding attributes go.
-                            // Line 169 swaps that attribute for the collected text.
+                            // After serialization that attribute is swapped for the collected text.
                             Content.StackPanel.TextBlock.FontSize = -1;
                         }
                     }
