@@ -1,9 +1,6 @@
 using ProtypeTrynsformerWPF.ViewModel;
-using System.Net.Http;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using XMLReader = ProtypeTrynsformerWPF.XMLReader;
 
 namespace ProtypeTrynsformerWPF
 {

@@ -2,7 +2,6 @@ using PrototypeGUIElements;
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using static System.Net.Mime.MediaTypeNames;
 
 namespace ProtypeTrynsformerWPF.Support
 {

@@ -1,6 +1,5 @@
 using ProtypeTrynsformerWPF.Support;
 using System;
-using System.CodeDom;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
