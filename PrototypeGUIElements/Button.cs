@@ -23,12 +23,8 @@ namespace PrototypeGUIElements
         /// </summary>
         [DefaultValue(null), XmlAttribute]
         public string Click { get; set; }
-        /// <summary>
-        /// The property is named StackPanel but holds the Content wrapper, so the actual panel is
-        /// StackPanel.StackPanel.
-        /// </summary>
         [XmlElement("Button.Content")]
-        public Content StackPanel { get; set; }
+        public Content Content { get; set; }
         [XmlIgnore]
         public bool MenuIcon { get; set; }
         [DefaultValue("#33000000"), XmlAttribute]
@@ -65,15 +61,15 @@ namespace PrototypeGUIElements
             sb.Append(GetDProp(className, ChangableProperties));
             // Both the Content wrapper and its panel may be null, so both are checked before
             // nested bindable properties are gathered.
-            if(StackPanel != null && StackPanel.StackPanel != null)
+            if(Content != null && Content.StackPanel != null)
             {
-                if (StackPanel.StackPanel.TextBlock != null)
+                if (Content.StackPanel.TextBlock != null)
                 {
-                    sb.Append(GetDProp(className, StackPanel.StackPanel.TextBlock.ChangableProperties));
+                    sb.Append(GetDProp(className, Content.StackPanel.TextBlock.ChangableProperties));
                 }
-                if (StackPanel.StackPanel.FontIcon != null)
+                if (Content.StackPanel.FontIcon != null)
                 {
-                    sb.Append(GetDProp(className, StackPanel.StackPanel.FontIcon.ChangableProperties));
+                    sb.Append(GetDProp(className, Content.StackPanel.FontIcon.ChangableProperties));
                 }
                 
             }
@@ -110,30 +106,30 @@ namespace PrototypeGUIElements
                 }
             }
 
-            if (StackPanel != null && StackPanel.StackPanel != null)
+            if (Content != null && Content.StackPanel != null)
             {
-                if (StackPanel.StackPanel.TextBlock != null)
+                if (Content.StackPanel.TextBlock != null)
                 {
-                    foreach (UCOverridePropertyData data in StackPanel.StackPanel.TextBlock.ChangableProperties)
+                    foreach (UCOverridePropertyData data in Content.StackPanel.TextBlock.ChangableProperties)
                     {
-                        Overriden = StackPanel.StackPanel.TextBlock.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
+                        Overriden = Content.StackPanel.TextBlock.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
                         if (!Overriden)
                         {
                             TextBlockProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
-                            StackPanel.StackPanel.TextBlock.FontSize = -1;
+                            Content.StackPanel.TextBlock.FontSize = -1;
                         }
                     }
                 }
                 
-                if (StackPanel.StackPanel.FontIcon != null)
+                if (Content.StackPanel.FontIcon != null)
                 {
-                    foreach (UCOverridePropertyData data in StackPanel.StackPanel.FontIcon.ChangableProperties)
+                    foreach (UCOverridePropertyData data in Content.StackPanel.FontIcon.ChangableProperties)
                     {
-                        Overriden = StackPanel.StackPanel.FontIcon.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
+                        Overriden = Content.StackPanel.FontIcon.SetAttributesForBinding(data.Name, "{x:Bind " + data.OverridingPropertyName + "}");
                         if (!Overriden)
                         {
                             FontIconProp.Append(" " + data.Name + "=\"{x:Bind " + data.OverridingPropertyName + "}\" ");
-                            StackPanel.StackPanel.FontIcon.FontSize = -2;
+                            Content.StackPanel.FontIcon.FontSize = -2;
                         }
                     }
                 }

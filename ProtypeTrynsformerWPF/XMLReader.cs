@@ -556,8 +556,8 @@ namespace ProtypeTrynsformerWPF
 
             if (properties.SelectSingleNode("icon") != null || properties.SelectSingleNode("text") != null)
             {
-                button.StackPanel = new Content();
-                button.StackPanel.StackPanel = new PrototypeGUIElements.StackPanel();
+                button.Content = new Content();
+                button.Content.StackPanel = new PrototypeGUIElements.StackPanel();
             }
             if (properties.SelectSingleNode("icon") != null)
             {
@@ -565,36 +565,36 @@ namespace ProtypeTrynsformerWPF
                 // an image source.
                 if (properties.SelectSingleNode("customID") != null)
                 {
-                    button.StackPanel.StackPanel.FontIcon = new FontIcon();
-                    button.StackPanel.StackPanel.FontIcon.Glyph = "&#x" + properties.SelectSingleNode("customID").InnerText + ";";
-                    button.StackPanel.StackPanel.FontIcon.FontSize = Utils.ResolveIconSize(properties.SelectSingleNode("icon").InnerText);
+                    button.Content.StackPanel.FontIcon = new FontIcon();
+                    button.Content.StackPanel.FontIcon.Glyph = "&#x" + properties.SelectSingleNode("customID").InnerText + ";";
+                    button.Content.StackPanel.FontIcon.FontSize = Utils.ResolveIconSize(properties.SelectSingleNode("icon").InnerText);
                 }
                 else
                 {
-                    button.StackPanel.StackPanel.Image = new Image();
-                    button.StackPanel.StackPanel.Image.Source = Utils.ResolveImageSource(properties.SelectSingleNode("icon").InnerText);
+                    button.Content.StackPanel.Image = new Image();
+                    button.Content.StackPanel.Image.Source = Utils.ResolveImageSource(properties.SelectSingleNode("icon").InnerText);
                 }
             }
             if (properties.SelectSingleNode("text") != null)
             {
-                button.StackPanel.StackPanel.TextBlock = new TextBlock();
+                button.Content.StackPanel.TextBlock = new TextBlock();
                 // The button text is URL-encoded in the file and decoded here.
-                button.StackPanel.StackPanel.TextBlock.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
+                button.Content.StackPanel.TextBlock.Text = Uri.UnescapeDataString(properties.SelectSingleNode("text").InnerText);
                 if (properties.SelectSingleNode("bold") != null)
                 {
-                    button.StackPanel.StackPanel.TextBlock.FontWeight = "Bold";
+                    button.Content.StackPanel.TextBlock.FontWeight = "Bold";
                 }
                 if (properties.SelectSingleNode("italic") != null)
                 {
-                    button.StackPanel.StackPanel.TextBlock.FontStyle = "Italic";
+                    button.Content.StackPanel.TextBlock.FontStyle = "Italic";
                 }
                 if (properties.SelectSingleNode("underline") != null)
                 {
-                    button.StackPanel.StackPanel.TextBlock.TextDecorations = "Underline";
+                    button.Content.StackPanel.TextBlock.TextDecorations = "Underline";
                 }
                 if (properties.SelectSingleNode("size") != null)
                 {
-                    button.StackPanel.StackPanel.TextBlock.FontSize = Convert.ToInt32(properties.SelectSingleNode("size").InnerText);
+                    button.Content.StackPanel.TextBlock.FontSize = Convert.ToInt32(properties.SelectSingleNode("size").InnerText);
                 }
             }
             if (properties.SelectSingleNode("align") != null)

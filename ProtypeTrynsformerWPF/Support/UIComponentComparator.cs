@@ -581,10 +581,10 @@ namespace ProtypeTrynsformerWPF.Support
             }
             // A content panel is created before icon or text overrides are applied, because both
             // live inside the button's StackPanel.
-            if ((ctrProp.SelectSingleNode("icon") != null || ctrProp.SelectSingleNode("text") != null) && button.StackPanel == null)
+            if ((ctrProp.SelectSingleNode("icon") != null || ctrProp.SelectSingleNode("text") != null) && button.Content == null)
             {
-                button.StackPanel = new Content();
-                button.StackPanel.StackPanel = new StackPanel();
+                button.Content = new Content();
+                button.Content.StackPanel = new StackPanel();
             }
             if (ctrProp.SelectSingleNode("icon") != null)
             {
@@ -595,16 +595,16 @@ namespace ProtypeTrynsformerWPF.Support
                     //Sometimes a button has Icon element becaue we replaced an icon with another, so it is a child of a Button
 
 
-                    if (button.StackPanel.StackPanel.FontIcon == null)
+                    if (button.Content.StackPanel.FontIcon == null)
                     {
-                        button.StackPanel.StackPanel.FontIcon = new FontIcon();
+                        button.Content.StackPanel.FontIcon = new FontIcon();
                     }
                     Utils.PrepareUCOverridePropertyData(
                         "string",
                         "Glyph",
                         ctrProp.SelectSingleNode("customID").InnerText,
-                        button.StackPanel.StackPanel.FontIcon.Glyph,
-                        button.StackPanel.StackPanel.FontIcon,
+                        button.Content.StackPanel.FontIcon.Glyph,
+                        button.Content.StackPanel.FontIcon,
                         UCPlaceholder,
                         button.Name + "IconGlyph"
                         );
@@ -612,14 +612,14 @@ namespace ProtypeTrynsformerWPF.Support
                     // The raw icon value is converted to a font size first. A size override is
                     // recorded only when it differs from the current icon size.
                     string oldnewFontSize = Utils.PrepareAttributeForUserControlXMLSerialization("FontSize", ctrProp.SelectSingleNode("icon").InnerText);
-                    if (button.StackPanel.StackPanel.FontIcon.FontSize != Convert.ToInt32(oldnewFontSize))
+                    if (button.Content.StackPanel.FontIcon.FontSize != Convert.ToInt32(oldnewFontSize))
                     {
                         Utils.PrepareUCOverridePropertyData(
                             "Int32",
                             "FontSize",
                             ctrProp.SelectSingleNode("icon").InnerText,
-                            button.StackPanel.StackPanel.FontIcon.FontSize + "",
-                            button.StackPanel.StackPanel.FontIcon,
+                            button.Content.StackPanel.FontIcon.FontSize + "",
+                            button.Content.StackPanel.FontIcon,
                             UCPlaceholder,
                             button.Name + "IconFontSize"
                             );
@@ -633,20 +633,20 @@ namespace ProtypeTrynsformerWPF.Support
                 //Sometimes a button has TextBlock element becaue we replaced an icon with text, so it is a child of a Button
 
 
-                if (button.StackPanel.StackPanel.TextBlock == null)
+                if (button.Content.StackPanel.TextBlock == null)
                 {
-                    button.StackPanel.StackPanel.TextBlock = new TextBlock();
+                    button.Content.StackPanel.TextBlock = new TextBlock();
                 }
                 Utils.PrepareUCOverridePropertyData(
                     "string",
                     "Text",
                     ctrProp.SelectSingleNode("text").InnerText,
-                    button.StackPanel.StackPanel.TextBlock.Text,
-                    button.StackPanel.StackPanel.TextBlock,
+                    button.Content.StackPanel.TextBlock.Text,
+                    button.Content.StackPanel.TextBlock,
                     UCPlaceholder,
                     button.Name + "TextBlockText"
                     );
-                if (ctrProp.SelectSingleNode("text").InnerText.Length > button.StackPanel.StackPanel.TextBlock.Text.Length && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
+                if (ctrProp.SelectSingleNode("text").InnerText.Length > button.Content.StackPanel.TextBlock.Text.Length && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
                 {
                     if (ctrProp.SelectSingleNode("size") != null && ctrProp.SelectSingleNode("icon") == null)
                     {
@@ -689,7 +689,7 @@ namespace ProtypeTrynsformerWPF.Support
                         string oldnewFontSizeW = Utils.PrepareAttributeForUserControlXMLSerialization("FontSize", ctrProp.SelectSingleNode("icon").InnerText);
                         // Without a size override, the current text FontSize stands in for the
                         // instance size.
-                        int twl = 30 + Convert.ToInt32(oldnewFontSizeW) + (ctrProp.SelectSingleNode("text").InnerText.Length) * (button.StackPanel.StackPanel.TextBlock.FontSize) / 2;
+                        int twl = 30 + Convert.ToInt32(oldnewFontSizeW) + (ctrProp.SelectSingleNode("text").InnerText.Length) * (button.Content.StackPanel.TextBlock.FontSize) / 2;
                         if (twl > button.Width)
                         {
                             Utils.PrepareUCOverridePropertyData(
@@ -704,7 +704,7 @@ namespace ProtypeTrynsformerWPF.Support
                     }
                     else
                     {
-                        int twl = 30 + (ctrProp.SelectSingleNode("text").InnerText.Length) * (button.StackPanel.StackPanel.TextBlock.FontSize) / 2;
+                        int twl = 30 + (ctrProp.SelectSingleNode("text").InnerText.Length) * (button.Content.StackPanel.TextBlock.FontSize) / 2;
                         if (twl > button.Width)
                         {
                             Utils.PrepareUCOverridePropertyData(
@@ -729,8 +729,8 @@ namespace ProtypeTrynsformerWPF.Support
                     "FontWeight",
                     "FontWeight",
                     ctrProp.SelectSingleNode("bold").InnerText,
-                    button.StackPanel.StackPanel.TextBlock.FontWeight,
-                    button.StackPanel.StackPanel.TextBlock,
+                    button.Content.StackPanel.TextBlock.FontWeight,
+                    button.Content.StackPanel.TextBlock,
                     UCPlaceholder,
                     button.Name + "TextBlockFontWeight"
                     );
@@ -741,8 +741,8 @@ namespace ProtypeTrynsformerWPF.Support
                     "FontStyle",
                     "FontStyle",
                     ctrProp.SelectSingleNode("italic").InnerText,
-                    button.StackPanel.StackPanel.TextBlock.FontStyle,
-                    button.StackPanel.StackPanel.TextBlock,
+                    button.Content.StackPanel.TextBlock.FontStyle,
+                    button.Content.StackPanel.TextBlock,
                     UCPlaceholder,
                     button.Name + "TextBlockFontStyle"
                     );
@@ -753,8 +753,8 @@ namespace ProtypeTrynsformerWPF.Support
                     "TextDecorations",
                     "TextDecorations",
                     ctrProp.SelectSingleNode("underline").InnerText,
-                    button.StackPanel.StackPanel.TextBlock.TextDecorations,
-                    button.StackPanel.StackPanel.TextBlock,
+                    button.Content.StackPanel.TextBlock.TextDecorations,
+                    button.Content.StackPanel.TextBlock,
                     UCPlaceholder,
                     button.Name + "TextBlockTextDecorations"
                     );
@@ -765,13 +765,13 @@ namespace ProtypeTrynsformerWPF.Support
                     "Int32",
                     "FontSize",
                     ctrProp.SelectSingleNode("size").InnerText,
-                    button.StackPanel.StackPanel.TextBlock.FontSize + "",
-                    button.StackPanel.StackPanel.TextBlock,
+                    button.Content.StackPanel.TextBlock.FontSize + "",
+                    button.Content.StackPanel.TextBlock,
                     UCPlaceholder,
                     button.Name + "TextBlockFontSize"
                     );
 
-                if (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText) > button.StackPanel.StackPanel.TextBlock.FontSize
+                if (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText) > button.Content.StackPanel.TextBlock.FontSize
                     && (ctrProp.Attributes.GetNamedItem("h") == null || ctrProp.Attributes.GetNamedItem("h").InnerText=="-1"))
                 {
                     // Button height is the font size plus 30. For example, size 20 gives 50.
@@ -788,9 +788,9 @@ namespace ProtypeTrynsformerWPF.Support
                             button.Name + "Height");
                     }
                 }
-                if (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText) > button.StackPanel.StackPanel.TextBlock.FontSize && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
+                if (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText) > button.Content.StackPanel.TextBlock.FontSize && (ctrProp.Attributes.GetNamedItem("w") == null || ctrProp.Attributes.GetNamedItem("w").InnerText == "-1"))
                 {
-                    if (ctrProp.SelectSingleNode("text") != null && !(ctrProp.SelectSingleNode("text").InnerText.Length > button.StackPanel.StackPanel.TextBlock.Text.Length))
+                    if (ctrProp.SelectSingleNode("text") != null && !(ctrProp.SelectSingleNode("text").InnerText.Length > button.Content.StackPanel.TextBlock.Text.Length))
                     {
                         // This branch runs only when the text did not grow. Longer text is
                         // estimated in the text branch above.
@@ -810,7 +810,7 @@ namespace ProtypeTrynsformerWPF.Support
                     }
                     else if (ctrProp.SelectSingleNode("text") == null)
                     {
-                        int twl = 30 + (button.StackPanel.StackPanel.TextBlock.Text.Length) * (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText)) / 2;
+                        int twl = 30 + (button.Content.StackPanel.TextBlock.Text.Length) * (Convert.ToInt32(ctrProp.SelectSingleNode("size").InnerText)) / 2;
                         if (twl > button.Width)
                         {
                             Utils.PrepareUCOverridePropertyData(
